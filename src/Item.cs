@@ -65,24 +65,23 @@ public class Item : MonoBehaviour
     void CheckPressButtons ()
     {
         // Holding every press button turns action 2 on, and releasing any one turns it off.
-        pressedAllButtons = true;
-
         foreach (PressButton pb in pressButtons)
         {
             if (!pb.pressed)
             {
-                pressedAllButtons = false;
-                if (groundScroll)
+                if (pressedAllButtons && groundScroll)
                 {
                     PlayAction2 ();
                 }
+                pressedAllButtons = false;
                 return;
             }
         }
-        if (pressedAllButtons && !groundScroll)
+        if (!pressedAllButtons && !groundScroll)
         {
             PlayAction2 ();
         }
+        pressedAllButtons = true;
     }
 
     void AnimateGround ()
@@ -123,6 +122,7 @@ public class Item : MonoBehaviour
                 Handheld.Vibrate ();
                 BondAudioPlayer.Instance.PlaySound (action1Sound);
                 canShoot = false;
+                tmpActionDelay = 0;
             }
         } else
         {

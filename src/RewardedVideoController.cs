@@ -35,6 +35,11 @@ public class RewardedVideoController : MonoBehaviour
         // Start.
         Instance = this;
 
+        if (clearPrefsOnStart)
+        {
+            PlayerPrefs.DeleteAll ();
+        }
+
         rewardAmountLabel.text = "+" + videoRewardAmount;
 
         // When AdMob reports rewarded video off, this object deactivates itself, so Start never
