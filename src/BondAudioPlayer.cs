@@ -19,6 +19,7 @@ public class BondAudioPlayer : MonoBehaviour
     float delayedLoopPlay;
     float delayedPlay;
     AudioClip delayedLoopClip;
+    string delayedLoopPostfix;
     AudioClip delayedClip;
     bool canStop;
 
@@ -45,7 +46,7 @@ public class BondAudioPlayer : MonoBehaviour
             if (delayedLoopPlay <= 0)
             {
                 delayedLoopPlay = 0;
-                PlayLoopSound (delayedLoopClip);
+                PlayLoopSound (delayedLoopClip, 0, delayedLoopPostfix);
             }
         }
     }
@@ -117,6 +118,7 @@ public class BondAudioPlayer : MonoBehaviour
                 {
                     delayedLoopPlay = delay;
                     delayedLoopClip = clip;
+                    delayedLoopPostfix = postfix;
                     canStop = true;
                 }
             } else

@@ -77,7 +77,7 @@ public class Item : MonoBehaviour
                 return;
             }
         }
-        if (!pressedAllButtons && !groundScroll)
+        if (!pressedAllButtons && !groundScroll && !groundAutoScroll)
         {
             PlayAction2 ();
         }

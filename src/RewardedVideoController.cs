@@ -89,14 +89,21 @@ public class RewardedVideoController : MonoBehaviour
 
     public void SetLockItem (LockItem item)
     {
+        // Only the current item waits for the video, so the previous one is detached first.
+        if (currentLockItem != null)
+        {
+            AdMob.OnRewardedVideoShown -= currentLockItem.Unlock;
+        }
         currentLockItem = item;
-        // Each call adds another handler, so calling it twice for one item makes it unlock twice
-        // on one video.
         AdMob.OnRewardedVideoShown += currentLockItem.Unlock;
     }
 
     public void SetTimeBasedItem (TimeBasedItem item)
     {
+        if (currentTimeBasedItem != null)
+        {
+            AdMob.OnRewardedVideoShown -= currentTimeBasedItem.OnVideoShown;
+        }
         currentTimeBasedItem = item;
         AdMob.OnRewardedVideoShown += currentTimeBasedItem.OnVideoShown;
     }

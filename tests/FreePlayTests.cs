@@ -89,6 +89,10 @@ public class FreePlayTests : SceneTest
         Assert.Contains ("Play engine loop", Run ("Pedal OnPress true", "wait 1"));
         Assert.Contains ("Stop engine", Run ("Pedal OnPress false", "wait 1"));
         Assert.Equal (0.3f, Find<UITexture> ("Ground").uvRect.y, 2);
+
+        LoadWith ("menu", "Menu", go => go.GetComponent<BondSelect> ().gameContainer.GetComponent<BondGame> ().levels [0].GetComponent<Item> ().groundAutoScroll = true);
+        Assert.Contains ("Play engine loop", Run ("Menu LoadLevel", "wait 0.5"));
+        Assert.DoesNotContain ("Stop engine", Run ("Pedal OnPress true", "wait 0.5", "Pedal OnPress false", "wait 0.5"));
     }
 
     [Fact]

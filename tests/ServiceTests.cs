@@ -73,6 +73,8 @@ public class ServiceTests : SceneTest
     {
         Run ("menu", "Menu SwitchRightParent", "Menu SwitchRightchild");
         Assert.True (Shown ("LockOverlay"));
+        Run ("Digger ShowLockDialog", "Videos CloseLockDialog", "Gift ShowUserDialog", "Videos RewardDialogYes");
+        Assert.True (Shown ("LockOverlay"));
         Run ("Digger ShowLockDialog");
         Assert.True (Shown ("LockDialog"));
 
